@@ -8,6 +8,15 @@ namespace JVAUTOUPLib {
     using System.Security.Permissions;
 
 
+    [TypeLibType((short) 0x1000), InterfaceType((short) 2), Guid("ECF4DA64-A2DA-48C7-A6C1-09665011476C")]
+    [ComImport]
+    public interface _DJvautoupEvents {
+    }
+
+    [ComEventInterface(typeof(_DJvautoupEvents), typeof(_DJvautoupEvents_EventProvider)), TypeLibType((short) 0x10), ComVisible(false)]
+    public interface _DJvautoupEvents_Event {
+    }
+
     [ClassInterface(ClassInterfaceType.None)]
     [TypeLibType(TypeLibTypeFlags.FHidden)]
     public sealed class _DJvautoupEvents_SinkHelper : _DJvautoupEvents {
@@ -46,6 +55,16 @@ namespace JVAUTOUPLib {
             this.GetType().GetMethod("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(this, null);
             GC.SuppressFinalize(this);
         }
+
+        ~_DJvautoupEvents_EventProvider() {
+            if (this.m_ConnectionPoint != null) {
+                foreach (_DJvautoupEvents_SinkHelper helper in this.m_aEventSinkHelpers) {
+                    this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                }
+                this.m_aEventSinkHelpers.Clear();
+                Marshal.ReleaseComObject(this.m_ConnectionPoint);
+            }
+        }
     }
 
     [TypeLibType((short) 0x1010), InterfaceType((short) 2), Guid("34605AB1-05B8-4FD1-BFD3-9B6688549C9A")]
@@ -58,6 +77,10 @@ namespace JVAUTOUPLib {
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         [DispId(1)]
         short jvautoup(int mode, [MarshalAs(UnmanagedType.BStr)] string url, int size, [MarshalAs(UnmanagedType.BStr)] string servicekey);
+    }
+
+    [Guid("34605AB1-05B8-4FD1-BFD3-9B6688549C9A"), ComImport, CoClass(typeof(jvautoupClass))]
+    public interface jvautoup : _DJvautoup, _DJvautoupEvents_Event {
     }
 
     [Guid("F6E593D4-5D54-4B70-A5A5-CDE7BF05AD83"), ComImport, TypeLibType((short) 0x22), ClassInterface((short) 0), ComSourceInterfaces("JVAUTOUPLib._DJvautoupEvents\0\0")]
