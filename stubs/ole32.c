@@ -37,12 +37,13 @@ static int QueryInterface(Component *self, const GUID *iid, void **object) {
 static short jvautoup(Component *self, int mode, char *url, int size, char *servicekey) {
     char path[4096], *out = path, *name = path;
     size_t inleft = url ? ((unsigned int *) url)[-1] : 0, outleft = sizeof path - 1;
-    iconv_t utf8 = iconv_open("UTF-8", "UTF-16LE");
+    iconv_t utf8;
     long length = 0;
     FILE *file;
 
     if (servicekey == NULL || ((unsigned int *) servicekey)[-1] == 0)
         return -1;
+    utf8 = iconv_open("UTF-8", "UTF-16LE");
     iconv(utf8, &url, &inleft, &out, &outleft);
     iconv_close(utf8);
     *out = 0;
