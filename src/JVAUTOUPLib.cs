@@ -36,7 +36,7 @@ namespace JVAUTOUPLib {
         private IConnectionPoint m_ConnectionPoint;
 
         private void Init() {
-            Guid guid = new Guid(new byte[] { 100, 0xda, 0xf4, 0xec, 0xda, 0xa2, 0xc7, 0x48, 0xa6, 0xc1, 9, 0x66, 80, 0x11, 0x47, 0x6c });
+            Guid guid = typeof(_DJvautoupEvents).GUID;
             // The sink list and connection point stay null until Init runs.
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new ArrayList();
