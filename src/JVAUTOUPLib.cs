@@ -8,12 +8,12 @@ namespace JVAUTOUPLib {
     using System.Security.Permissions;
 
 
-    [TypeLibType((short) 0x1000), InterfaceType((short) 2), Guid("ECF4DA64-A2DA-48C7-A6C1-09665011476C")]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("ECF4DA64-A2DA-48C7-A6C1-09665011476C")]
     [ComImport]
     public interface _DJvautoupEvents {
     }
 
-    [ComEventInterface(typeof(_DJvautoupEvents), typeof(_DJvautoupEvents_EventProvider)), TypeLibType((short) 0x10), ComVisible(false)]
+    [ComEventInterface(typeof(_DJvautoupEvents), typeof(_DJvautoupEvents_EventProvider)), TypeLibType(TypeLibTypeFlags.FHidden), ComVisible(false)]
     public interface _DJvautoupEvents_Event {
     }
 
@@ -65,7 +65,7 @@ namespace JVAUTOUPLib {
         }
     }
 
-    [TypeLibType((short) 0x1010), InterfaceType((short) 2), Guid("34605AB1-05B8-4FD1-BFD3-9B6688549C9A")]
+    [TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("34605AB1-05B8-4FD1-BFD3-9B6688549C9A")]
     [ComImport]
     public interface _DJvautoup {
         /// <summary>
@@ -81,7 +81,7 @@ namespace JVAUTOUPLib {
     public interface jvautoup : _DJvautoup, _DJvautoupEvents_Event {
     }
 
-    [Guid("F6E593D4-5D54-4B70-A5A5-CDE7BF05AD83"), ComImport, TypeLibType((short) 0x22), ClassInterface((short) 0), ComSourceInterfaces("JVAUTOUPLib._DJvautoupEvents\0\0")]
+    [Guid("F6E593D4-5D54-4B70-A5A5-CDE7BF05AD83"), ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("JVAUTOUPLib._DJvautoupEvents\0\0")]
     public class jvautoupClass : _DJvautoup, jvautoup, _DJvautoupEvents_Event {
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         [DispId(1)]
